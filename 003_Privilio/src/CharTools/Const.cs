@@ -1,0 +1,23 @@
+namespace Privilio.CharTools
+{
+    public class Const
+    {
+        public const char Underscore = '_';
+        public const char Pipe = '|';
+        public const char Lf = '\n';
+        public const char Tab = '\t';
+        public const char SemiColon = ';';
+        public const char Dot = '.';
+        public const char Comma = ',';
+        public const char OpenBrace = '(';
+        public const char CloseBrace = ')';
+        public const char SimpleQuote = '\'';
+        public const char DoubleQuote = '"';
+        public const char Ampersand = '&';
+        public const char Slatch = '/';
+        public const char BackSlatch = '\\';
+        public const char Wildcard = '*';
+        public const char EqualSign = '=';
+        public const char QuestionMark = '?';
+    }
+}

@@ -1,0 +1,91 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Windows.Forms;
+namespace Privilio.IO
+{
+    public class ImageConverter
+    {
+        private static bool ThumbnailCallback()
+        {
+            return false;
+        }
+        public static bool EmfTopBmp(
+            string emfPath,
+            string rasterPath,
+            int rasterWidth,
+            int rasterHeight = 0,
+            bool deleteExisting = true)
+        {
+            if (!System.IO.File.Exists(emfPath))
+            {
+                return false;
+            }
+
+            string path = rasterPath;
+            if (string.IsNullOrEmpty(rasterPath))
+            {
+                path = System.IO.Path.ChangeExtension(emfPath, ".bmp");
+            }
+            if (System.IO.File.Exists(path))
+            {
+                if (!deleteExisting)
+                {
+                    return false;
+                }
+                System.IO.File.Delete(path);
+            }
+
+            FileStream inFile = new FileStream(
+                emfPath
+                , FileMode.Open
+                , FileAccess.Read
+            );
+            Metafile mf = new Metafile(inFile);
+            inFile.Close();
+            if (mf == null)
+            {
+                return false;
+            }
+
+            Image.GetThumbnailImageAbort myCallback =
+                new Image.GetThumbnailImageAbort(ThumbnailCallback);
+            if (mf.Width == 0 || mf.Height == 0)
+            {
+                return false;
+            }
+
+            float imageRatio = (float)mf.Width / (float)mf.Height;
+
+            if (imageRatio == 0)
+            {
+                return false;
+            }
+
+            Image raster = null;
+            if (rasterHeight == 0)
+            {
+                raster = mf.GetThumbnailImage(
+                    rasterWidth,
+                    Convert.ToInt32(rasterWidth / imageRatio),
+                    myCallback,
+                    IntPtr.Zero);
+            }
+
+            else
+            {
+                raster = mf.GetThumbnailImage(
+                    rasterWidth,
+                    rasterHeight,
+                    myCallback,
+                    IntPtr.Zero);
+            }
+
+
+            raster.Save(path);
+
+            return System.IO.File.Exists(path);
+        }
+    }
+}
