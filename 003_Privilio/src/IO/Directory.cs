@@ -132,7 +132,7 @@ namespace Privilio.IO
         public class Find
         {
 
-            public static int ByName(List<LanguageInfo> LangItems, string name)
+            public static int ByName(List<ExtentionInfo> LangItems, string name)
             {
                 for (int a = 0; a < LangItems.Count; a++)
                 {
@@ -143,7 +143,7 @@ namespace Privilio.IO
                 }
                 return -1;
             }
-            public static int ByDesc(List<LanguageInfo> LangItems, string desc)
+            public static int ByDesc(List<ExtentionInfo> LangItems, string desc)
             {
                 for (int a = 0; a < LangItems.Count; a++)
                 {
@@ -154,7 +154,7 @@ namespace Privilio.IO
                 }
                 return -1;
             }
-            public static int ByExt(List<LanguageInfo> LangItems, string ext)
+            public static int ByExt(List<ExtentionInfo> LangItems, string ext)
             {
                 for (int a = 0; a < LangItems.Count; a++)
                 {

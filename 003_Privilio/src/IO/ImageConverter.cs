@@ -66,20 +66,18 @@ namespace Privilio.IO
             Image raster = null;
             if (rasterHeight == 0)
             {
-                raster = mf.GetThumbnailImage(
+                raster = new Bitmap(
+                    mf,
                     rasterWidth,
-                    Convert.ToInt32(rasterWidth / imageRatio),
-                    myCallback,
-                    IntPtr.Zero);
+                    Convert.ToInt32(rasterWidth / imageRatio));
             }
 
             else
             {
-                raster = mf.GetThumbnailImage(
+                raster = new Bitmap(
+                    mf,
                     rasterWidth,
-                    rasterHeight,
-                    myCallback,
-                    IntPtr.Zero);
+                    rasterHeight);
             }
 
 

@@ -181,8 +181,13 @@ namespace Privilio.StringTools
                 // start2 points just past the opening delimiter and end2 at the closing one, which
                 // is searched for from start2 + 1, so neither delimiter is returned. "Foo(a, b)"
                 // with keyword "foo", "(" and ")" gives beginIndex 3, start2 4, end2 8 and the
-                // result "a, b".
-                start2 = local.IndexOf(start.ToLower(), beginIndex) + start.Length;
+                // result "a, b". An absent opening delimiter leaves start2 at -1, so the result is
+                // empty.
+                start2 = local.IndexOf(start.ToLower(), beginIndex);
+                if (start2 != -1)
+                {
+                    start2 += start.Length;
+                }
             }
             // Without an end delimiter the result runs to the end of the input.
             int end2 = inputString.Length;
