@@ -852,7 +852,7 @@ namespace ApplicationSettings
             EditorAttribute ed = AttributeExt.GetAttribute<EditorAttribute>(pd);
             if (ed != null)
                 if (ed.EditorTypeName.Contains(typeof(PropertyValueVariableEditor).Name))
-                    InitAll(null);
+                    ReloadFromActiveSection();
         }
 
         private void treeView1_AfterSelect(object sender, TreeViewEventArgs e)

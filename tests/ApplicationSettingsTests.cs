@@ -1,0 +1,102 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using ApplicationSettings;
+using Xunit;
+
+namespace Tests
+{
+    public class ApplicationSettingsTests
+    {
+        private const string Settings =
+            "<profile>" +
+            "<section name=\"General\">" +
+            "<entry name=\"Root\" variablename=\"$(Root)\">/srv</entry>" +
+            "<entry name=\"Output\" type=\"directory\" tags=\"export\">$(Root)/out</entry>" +
+            "<entry name=\"Enabled\" type=\"boolean\">true</entry>" +
+            "</section>" +
+            "<section name=\"General\\Advanced\">" +
+            "<entry name=\"Mode\" type=\"enum\" values=\"Fast;Safe\">Safe</entry>" +
+            "<entry name=\"Hidden\" visible=\"false\">x</entry>" +
+            "<entry name=\"DebugOnly\" configuration=\"debug\">y</entry>" +
+            "</section>" +
+            "</profile>";
+
+        private static string SettingsPath
+        {
+            get { return Path.Combine(Path.GetDirectoryName(typeof(ApplicationSettingsForm).Assembly.Location), "applicationsettings.xml"); }
+        }
+
+        private static T Find<T>(Form form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true)[0];
+        }
+
+        private static Dictionary<string, GridItem> Entries(PropertyGrid grid)
+        {
+            GridItem root = grid.SelectedGridItem;
+            while (root.Parent != null)
+            {
+                root = root.Parent;
+            }
+            var entries = new Dictionary<string, GridItem>();
+            foreach (GridItem category in root.GridItems)
+            {
+                foreach (GridItem item in category.GridItems)
+                {
+                    entries.Add(item.Label, item);
+                }
+            }
+            return entries;
+        }
+
+        [Fact]
+        public void ShowsTheSettingsBesideTheExeAndWritesAnEdit()
+        {
+            File.WriteAllText(SettingsPath, Settings);
+            using (var form = new ApplicationSettingsForm())
+            {
+                form.Show();
+                TreeView tree = Find<TreeView>(form, "treeView1");
+                Assert.Equal(new[] { "<All Sections>", "General" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal("Advanced", tree.Nodes[1].Nodes[0].Text);
+
+                PropertyGrid grid = Find<PropertyGrid>(form, "propertyGrid1");
+                Dictionary<string, GridItem> entries = Entries(grid);
+                Assert.Equal("/srv/out", entries["Output"].Value);
+                Assert.Equal(true, entries["Enabled"].Value);
+                tree.SelectedNode = tree.Nodes[1].Nodes[0];
+                Assert.Equal(new[] { "Mode" }, Entries(grid).Keys);
+
+                tree.SelectedNode = tree.Nodes[0];
+                entries = Entries(grid);
+                grid.SelectedGridItem = entries["Enabled"];
+                entries["Enabled"].PropertyDescriptor.SetValue(grid.SelectedObject, false);
+                object attributes;
+                Assert.Equal("False", new Privilio.Profile.Xml(SettingsPath).GetValue("General", "Enabled", out attributes));
+
+                grid.SelectedGridItem = entries["Root"];
+                entries["Root"].PropertyDescriptor.SetValue(grid.SelectedObject, "/data");
+                Assert.Equal("/data/out", Entries(grid)["Output"].Value);
+            }
+        }
+
+        [Fact]
+        public void FilterAndHiddenEntriesNarrowTheGrid()
+        {
+            File.WriteAllText(SettingsPath, Settings);
+            using (var form = new ApplicationSettingsForm())
+            {
+                form.Show();
+                PropertyGrid grid = Find<PropertyGrid>(form, "propertyGrid1");
+                Assert.Equal(new[] { "Enabled", "Mode", "Output", "Root" }, Entries(grid).Keys.OrderBy(k => k));
+
+                Find<TextBox>(form, "filterTextBox").Text = "EXPORT";
+                Assert.Equal(new[] { "Output" }, Entries(grid).Keys);
+                Find<Button>(form, "button1").PerformClick();
+                Assert.Equal(4, Entries(grid).Count);
+            }
+        }
+    }
+}
