@@ -20,7 +20,7 @@ namespace GrapeCity.ActiveReports.Samples.CadReportViewer
     /// The main window of the Cad Report Viewer application. This window hosts the ActiveReports Viewer control
     /// and provides functionality to navigate through a hierarchical structure of reports.
     /// </summary>
-    public partial class MainWindow : Window
+    public partial class MainWindow : Window, INotifyPropertyChanged
     {
         /// <summary>
         /// Provides access to the current ActiveReports PageReport object being displayed in the Viewer
@@ -201,7 +201,7 @@ namespace GrapeCity.ActiveReports.Samples.CadReportViewer
 
             selectedNode.CachedReport = report;
 
-            LoadNewDocument(CurrentPageReport);
+            LoadNewDocument(report);
         }
 
         /// <summary>
