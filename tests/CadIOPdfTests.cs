@@ -73,7 +73,7 @@ namespace Tests
             using (PdfDocument document = PdfReader.Open(output, PdfDocumentOpenMode.Import))
             {
                 PdfArray annotations = document.Pages[0].Elements.GetArray("/Annots");
-                Assert.Equal(1, annotations.Elements.Count);
+                Assert.Single(annotations.Elements);
                 PdfDictionary annotation = (PdfDictionary)((PdfSharp.Pdf.Advanced.PdfReference)annotations.Elements[0]).Value;
                 Assert.Equal("/3D", annotation.Elements.GetName("/Subtype"));
                 Assert.Equal("/PO", annotation.Elements.GetDictionary("/3DA").Elements.GetName("/A"));
