@@ -58,7 +58,7 @@ namespace Privilio.Profile
         {
             List<string> lines = Read();
             string line = entry + "=" + value;
-            int last = lines.IndexOf("[" + section + "]");
+            int last = lines.FindIndex(l => SectionOf(l) == section);
             foreach (KeyValuePair<int, string[]> pair in Entries(lines, section))
             {
                 if (pair.Value[0] == entry)
