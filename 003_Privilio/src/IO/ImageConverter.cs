@@ -7,10 +7,6 @@ namespace Privilio.IO
 {
     public class ImageConverter
     {
-        private static bool ThumbnailCallback()
-        {
-            return false;
-        }
         public static bool EmfTopBmp(
             string emfPath,
             string rasterPath,
@@ -49,8 +45,6 @@ namespace Privilio.IO
                 return false;
             }
 
-            Image.GetThumbnailImageAbort myCallback =
-                new Image.GetThumbnailImageAbort(ThumbnailCallback);
             if (mf.Width == 0 || mf.Height == 0)
             {
                 return false;
