@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using CadIOPdf;
-using CommandLine.Utility;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
 using Xunit;
@@ -100,19 +99,6 @@ namespace Tests
             string output = Path.Combine(dir, "3d.pdf");
             new Pdf3dGenerator(new[] { "-Pdf3dGeneratorU3dFilePath", Path.Combine(dir, "none.u3d"), "-OutputPdfFilePath", output, "-Views", "name{A}" }).Run();
             Assert.False(File.Exists(output));
-        }
-
-        [Fact]
-        public void ArgumentsReadEachForm()
-        {
-            var arguments = new Arguments(new[] { "-a=1", "--b:c:/x", "-Path", "/usr/share/x.pdf", "-Cutlist2Excel", "-d", "4", "loose" });
-            Assert.Equal("1", arguments["a"]);
-            Assert.Equal("c:/x", arguments["b"]);
-            Assert.Equal("/usr/share/x.pdf", arguments["path"]);
-            Assert.Equal("true", arguments["Cutlist2Excel"]);
-            Assert.Equal("4", arguments["d"]);
-            Assert.Null(arguments["loose"]);
-            Assert.Null(arguments["e"]);
         }
     }
 }

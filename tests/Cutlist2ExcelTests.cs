@@ -25,6 +25,7 @@ namespace Tests
                 sheet.DefinedNames.Add("_ProjectName", sheet.Range("A1"));
                 sheet.DefinedNames.Add("_CadFileFullName", sheet.Range("A2"));
                 sheet.Cell("A4").Value = "Groupe";
+                sheet.Cell("A4").Style.NumberFormat.SetNumberFormatId(2);
                 sheet.Cell("B4").Value = "Nom";
                 sheet.Cell("C4").Value = "Longueur";
                 sheet.Cell("C4").Style.NumberFormat.Format = "0.00";
@@ -73,6 +74,7 @@ namespace Tests
                 Assert.Equal(720.5, sheet.Cell("C5").GetDouble());
                 Assert.Equal(715.5, sheet.Cell("C7").GetDouble());
                 Assert.Equal(XLDataType.Text, sheet.Cell("B5").DataType);
+                Assert.Equal("0.00", sheet.Cell("B6").Style.NumberFormat.Format);
                 Assert.Equal("A5:C7", sheet.DefinedName("_InsertedData").Ranges.Single().RangeAddress.ToString(XLReferenceStyle.A1, false));
                 Assert.Equal("A4:C4", sheet.DefinedName("_HeaderRange").Ranges.Single().RangeAddress.ToString(XLReferenceStyle.A1, false));
 

@@ -251,6 +251,19 @@ namespace Syncfusion.XlsIO.Implementation
 
     internal class RangeImpl : IRange, IStyle, IFont
     {
+        /// <summary>
+        /// The codes of the built-in number formats, which a file gives by id alone (ECMA-376 Part 1, 18.8.30).
+        /// </summary>
+        private static readonly Dictionary<int, string> BuiltInNumberFormats = new Dictionary<int, string>
+        {
+            { 0, "General" }, { 1, "0" }, { 2, "0.00" }, { 3, "#,##0" }, { 4, "#,##0.00" },
+            { 9, "0%" }, { 10, "0.00%" }, { 11, "0.00E+00" }, { 12, "# ?/?" }, { 13, "# ??/??" },
+            { 14, "mm-dd-yy" }, { 15, "d-mmm-yy" }, { 16, "d-mmm" }, { 17, "mmm-yy" }, { 18, "h:mm AM/PM" },
+            { 19, "h:mm:ss AM/PM" }, { 20, "h:mm" }, { 21, "h:mm:ss" }, { 22, "m/d/yy h:mm" },
+            { 37, "#,##0 ;(#,##0)" }, { 38, "#,##0 ;[Red](#,##0)" }, { 39, "#,##0.00;(#,##0.00)" }, { 40, "#,##0.00;[Red](#,##0.00)" },
+            { 45, "mm:ss" }, { 46, "[h]:mm:ss" }, { 47, "mmss.0" }, { 48, "##0.0E+0" }, { 49, "@" }
+        };
+
         private readonly IXLWorksheet sheet;
         private readonly int row;
         private readonly int column;
@@ -289,7 +302,12 @@ namespace Syncfusion.XlsIO.Implementation
 
         public string NumberFormat
         {
-            get { return First.Style.NumberFormat.Format; }
+            get
+            {
+                IXLNumberFormat format = First.Style.NumberFormat;
+                string code;
+                return format.Format.Length == 0 && BuiltInNumberFormats.TryGetValue(format.NumberFormatId, out code) ? code : format.Format;
+            }
             set { Cells.Style.NumberFormat.Format = value; }
         }
 
