@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -18,6 +20,7 @@ namespace Tests
             "</section>" +
             "<section name=\"General\\Advanced\">" +
             "<entry name=\"Mode\" type=\"enum\" values=\"Fast;Safe\">Safe</entry>" +
+            "<entry name=\"Unite\" values=\"mm;cm\" id=\"unit\">mm</entry>" +
             "<entry name=\"Hidden\" visible=\"false\">x</entry>" +
             "<entry name=\"DebugOnly\" configuration=\"debug\">y</entry>" +
             "</section>" +
@@ -55,6 +58,12 @@ namespace Tests
         public void ShowsTheSettingsBesideTheExeAndWritesAnEdit()
         {
             File.WriteAllText(SettingsPath, Settings);
+            string images = Path.Combine(Path.GetDirectoryName(SettingsPath), "images");
+            Directory.CreateDirectory(images);
+            using (var picture = new Bitmap(8, 8))
+            {
+                picture.Save(Path.Combine(images, "unit.png"), ImageFormat.Png);
+            }
             using (var form = new ApplicationSettingsForm())
             {
                 form.Show();
@@ -67,7 +76,8 @@ namespace Tests
                 Assert.Equal("/srv/out", entries["Output"].Value);
                 Assert.Equal(true, entries["Enabled"].Value);
                 tree.SelectedNode = tree.Nodes[1].Nodes[0];
-                Assert.Equal(new[] { "Mode" }, Entries(grid).Keys);
+                Assert.Equal(new[] { "Mode", "Unite" }, Entries(grid).Keys);
+                Assert.NotNull(((DynamicTypeDescriptor.PropertyDescriptor)Entries(grid)["Unite"].PropertyDescriptor).ValueImage);
 
                 tree.SelectedNode = tree.Nodes[0];
                 entries = Entries(grid);
@@ -90,12 +100,12 @@ namespace Tests
             {
                 form.Show();
                 PropertyGrid grid = Find<PropertyGrid>(form, "propertyGrid1");
-                Assert.Equal(new[] { "Enabled", "Mode", "Output", "Root" }, Entries(grid).Keys.OrderBy(k => k));
+                Assert.Equal(new[] { "Enabled", "Mode", "Output", "Root", "Unite" }, Entries(grid).Keys.OrderBy(k => k));
 
                 Find<TextBox>(form, "filterTextBox").Text = "EXPORT";
                 Assert.Equal(new[] { "Output" }, Entries(grid).Keys);
                 Find<Button>(form, "button1").PerformClick();
-                Assert.Equal(4, Entries(grid).Count);
+                Assert.Equal(5, Entries(grid).Count);
             }
         }
     }

@@ -740,7 +740,7 @@ namespace ApplicationSettings
                     case "id":
                         string id = attr.Value;
                         string exepath = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
-                        string path = Path.Combine(exepath, "images\\" + id + ".png");
+                        string path = Path.Combine(exepath, "images", id + ".png");
                         if (System.IO.File.Exists(path))
                             pd.ValueImage = new Bitmap(path);
                         break;
