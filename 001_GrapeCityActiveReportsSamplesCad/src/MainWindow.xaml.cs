@@ -242,7 +242,7 @@ namespace GrapeCity.ActiveReports.Samples.CadReportViewer
         /// </summary>
         private void CreateReportsTree(ReportNode cadNode)
         {
-            bool newRootNodeCreated = true;
+            bool newRootNodeCreated = !_rootReportNodes.Contains(cadNode);
             if (cadNode != null && cadNode.HasChildren())
             {
                 cadNode.Children.Clear();
@@ -546,7 +546,9 @@ namespace GrapeCity.ActiveReports.Samples.CadReportViewer
             try
             {
                 // Render the report as a PDF file
-                CurrentPageReport.Document.Render(pdf, provider, pdfSettings);
+                node.CachedReport.Document.Render(pdf, provider, pdfSettings);
+                var fileName = Path.Combine(outputDirectory, aleFileName + " - " + node.Name + ".pdf");
+                ShowFileInExplorer(fileName);
             }
             catch (Exception ex)
             {
@@ -555,8 +557,6 @@ namespace GrapeCity.ActiveReports.Samples.CadReportViewer
             finally
             {
                 Mouse.OverrideCursor = null;
-                var fileName = Path.Combine(outputDirectory, aleFileName + " - " + node.Name + ".pdf");
-                ShowFileInExplorer(fileName);
             }
         }
 
@@ -635,22 +635,7 @@ namespace GrapeCity.ActiveReports.Samples.CadReportViewer
 
         private void FileNode_Delete_Click(object sender, RoutedEventArgs e)
         {
-            if (ReportsTreeView.SelectedItem is ReportNode selectedItem)
-            {
-                if (selectedItem.CachedReport != CurrentPageReport)
-                {
-                    // Report selection changed
-                    UpdateReportFromSelectedItem(selectedItem);
-                }
-                else
-                {
-                    // Page selection changed
-                    if (selectedItem.Page != 0)
-                    {
-                        ReportViewer.CurrentPage = selectedItem.Page;
-                    }
-                }
-            }
+            ContextualMenuItem_DeleteItem_Click(sender, e);
         }
 
         private void PageNode_Open_Click(object sender, RoutedEventArgs e)
@@ -675,22 +660,7 @@ namespace GrapeCity.ActiveReports.Samples.CadReportViewer
 
         private void PageNode_Delete_Click(object sender, RoutedEventArgs e)
         {
-            if (ReportsTreeView.SelectedItem is ReportNode selectedItem)
-            {
-                if (selectedItem.CachedReport != CurrentPageReport)
-                {
-                    // Report selection changed
-                    UpdateReportFromSelectedItem(selectedItem);
-                }
-                else
-                {
-                    // Page selection changed
-                    if (selectedItem.Page != 0)
-                    {
-                        ReportViewer.CurrentPage = selectedItem.Page;
-                    }
-                }
-            }
+            ContextualMenuItem_DeleteItem_Click(sender, e);
         }
 
         private void btnOpenFolder_Click(object sender, RoutedEventArgs e)
