@@ -28,7 +28,7 @@ namespace Tests
                 sheet.Cell("A4").Style.NumberFormat.SetNumberFormatId(2);
                 sheet.Cell("B4").Value = "Nom";
                 sheet.Cell("C4").Value = "Longueur";
-                sheet.Cell("C4").Style.NumberFormat.Format = "0.00";
+                sheet.Cell("C4").Style.NumberFormat.Format = "#,##0.0";
                 sheet.Range("A4:C4").Style.Fill.BackgroundColor = HeaderColor;
                 sheet.DefinedNames.Add("_HeaderRange", sheet.Range("A4:C4"));
                 workbook.SaveAs(template);
@@ -74,7 +74,8 @@ namespace Tests
                 Assert.Equal(720.5, sheet.Cell("C5").GetDouble());
                 Assert.Equal(715.5, sheet.Cell("C7").GetDouble());
                 Assert.Equal(XLDataType.Text, sheet.Cell("B5").DataType);
-                Assert.Equal("0.00", sheet.Cell("B6").Style.NumberFormat.Format);
+                Assert.Equal("0.00", sheet.Cell("A6").Style.NumberFormat.Format);
+                Assert.Equal("#,##0.0", sheet.Cell("C6").Style.NumberFormat.Format);
                 Assert.Equal("A5:C7", sheet.DefinedName("_InsertedData").Ranges.Single().RangeAddress.ToString(XLReferenceStyle.A1, false));
                 Assert.Equal("A4:C4", sheet.DefinedName("_HeaderRange").Ranges.Single().RangeAddress.ToString(XLReferenceStyle.A1, false));
 
@@ -113,9 +114,6 @@ namespace Tests
         {
             byte[] before = File.ReadAllBytes(template);
             Run("Debit", "SELECT * FROM Pieces WHERE Nom = 'none'");
-            // Run returns before it disposes the template's stream: let the finalizer close it.
-            GC.Collect();
-            GC.WaitForPendingFinalizers();
             Assert.Equal(before, File.ReadAllBytes(template));
         }
     }

@@ -29,9 +29,20 @@ namespace Tests
             Assert.Equal(string.Empty, Helper.Extract("Foo(a)", "bar", "(", ")"));
             Assert.Equal(string.Empty, Helper.Extract("Foo a)", "foo", "(", ")"));
             Assert.Equal(string.Empty, Helper.Extract("Foo(a", "foo", "(", ")"));
+            Assert.Equal(string.Empty, Helper.Extract("Foo() tail)", "foo", "(", ")"));
+            Assert.Equal(string.Empty, Helper.Extract("Foo(", "foo", "(", ")"));
             Assert.Equal(string.Empty, Helper.SubStringAfter("abc", "/"));
             string output;
             Assert.False(Helper.Extract("Foo(ab)", "foo", "(", ")", new[] { "a", "b" }, out output));
+        }
+
+        [Fact]
+        public void CutsKeepTheTextAroundTheirKeys()
+        {
+            Assert.Equal("a/", Helper.SubStringBefore("a/b/c", "/", true));
+            Assert.Equal("(abc) tail", Helper.SubString("Name(abc) tail", "(", ""));
+            Assert.Equal("(abc) tail", Helper.SubString("Name(abc) tail", "(", null));
+            Assert.Equal(new[] { "xa,b", " c" }, Helper.ExtractParameters("Name(x\"a,b\", c)", "name", "(", ")"));
         }
 
         [Theory]
@@ -121,6 +132,7 @@ namespace Tests
             Assert.Equal("Layer = 3", Format.KeyValueClause("Layer", 3, "="));
             Assert.Equal("Layer = 3", Format.KeyValueClause("Layer", "3", "="));
             Assert.Equal("Layer = 'Walls'", Format.KeyValueClause("Layer", "Walls", "="));
+            Assert.Equal("Name = 'l''atelier'", Format.KeyValueClause("Name", "l'atelier", "="));
             Assert.Equal("Name Walls", Format.KeyValueClause("Name", "Walls", ""));
         }
     }

@@ -3,6 +3,7 @@
  * handing the work on to ClosedXML. A range is an address on its sheet, as in Excel: after rows
  * are deleted it names the cells that moved into that place.
  */
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
@@ -18,7 +19,7 @@ namespace Syncfusion.XlsIO
         White = 9
     }
 
-    public class ExcelEngine
+    public class ExcelEngine : IDisposable
     {
         public ExcelEngine()
         {
@@ -26,6 +27,14 @@ namespace Syncfusion.XlsIO
         }
 
         public IApplication Excel { get; private set; }
+
+        /// <summary>
+        /// Closes the workbooks that the engine opened.
+        /// </summary>
+        public void Dispose()
+        {
+            ((ApplicationImpl)Excel).Dispose();
+        }
     }
 
     public interface IApplication
@@ -36,7 +45,7 @@ namespace Syncfusion.XlsIO
     public interface IWorkbooks
     {
         /// <summary>
-        /// Opens the workbook that the stream holds; Save writes it back to the stream's file.
+        /// Opens the workbook that the stream holds; Save writes it back into that stream, which must still be open.
         /// </summary>
         IWorkbook Open(Stream stream);
     }
@@ -121,8 +130,10 @@ namespace Syncfusion.XlsIO
 
 namespace Syncfusion.XlsIO.Implementation
 {
-    internal class ApplicationImpl : IApplication, IWorkbooks
+    internal class ApplicationImpl : IApplication, IWorkbooks, IDisposable
     {
+        private readonly List<XLWorkbook> opened = new List<XLWorkbook>();
+
         public IWorkbooks Workbooks
         {
             get { return this; }
@@ -133,19 +144,27 @@ namespace Syncfusion.XlsIO.Implementation
             MemoryStream copy = new MemoryStream();
             stream.CopyTo(copy);
             copy.Position = 0;
-            return new WorkbookImpl(new XLWorkbook(copy), ((FileStream)stream).Name);
+            XLWorkbook workbook = new XLWorkbook(copy);
+            opened.Add(workbook);
+            return new WorkbookImpl(workbook, stream);
+        }
+
+        public void Dispose()
+        {
+            opened.ForEach(workbook => workbook.Dispose());
+            opened.Clear();
         }
     }
 
     internal class WorkbookImpl : IWorkbook, IWorksheets
     {
         private readonly XLWorkbook workbook;
-        private readonly string path;
+        private readonly Stream stream;
 
-        public WorkbookImpl(XLWorkbook workbook, string path)
+        public WorkbookImpl(XLWorkbook workbook, Stream stream)
         {
             this.workbook = workbook;
-            this.path = path;
+            this.stream = stream;
         }
 
         public IWorksheets Worksheets
@@ -164,7 +183,9 @@ namespace Syncfusion.XlsIO.Implementation
 
         public void Save()
         {
-            workbook.SaveAs(path);
+            stream.SetLength(0);
+            workbook.SaveAs(stream);
+            stream.Flush();
         }
     }
 

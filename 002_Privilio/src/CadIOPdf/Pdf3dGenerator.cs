@@ -64,9 +64,9 @@ namespace CadIOPdf
 			int pdfOrigineX = 10;
 			int pdfOrigineY = 0;
 			PdfDocument doc = new PdfDocument();
-			PdfPage page = doc.Pages.Add();
 			doc.PageSettings.Margins.Top = 0;
 			doc.PageSettings.Margins.Bottom = 0;
+			PdfPage page = doc.Pages.Add();
 			PdfGraphics graphics = page.Graphics;
 			PdfFont font = new PdfStandardFont(PdfFontFamily.Helvetica, 14, PdfFontStyle.Bold);
 			PdfFont fontDate = new PdfStandardFont(PdfFontFamily.Helvetica, 10, PdfFontStyle.Regular);
@@ -123,7 +123,7 @@ namespace CadIOPdf
 
 		private void CreateViews(Pdf3DAnnotation pdf3dAnnotation, string viewsParameters)
 		{
-			string[] arr = viewsParameters.Split('|');
+			string[] arr = viewsParameters == null ? new string[0] : viewsParameters.Split('|');
 			foreach (var param in arr)
 			{
 				string ViewName = Privilio.StringTools.Helper.Extract(param, "name", "{", "}");

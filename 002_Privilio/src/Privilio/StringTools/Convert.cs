@@ -94,11 +94,11 @@ namespace Privilio.StringTools
             // "1" or "true" in any case gives true, and "0" or "false" gives false. Other text
             // goes to System.Convert.ToBoolean, which trims white space, so " true " still gives
             // true; text such as "yes" throws FormatException.
-            if (input == "1" || input.ToLower() == "true")
+            if (input == "1" || input?.ToLower() == "true")
             {
                 return true;
             }
-            if (input == "0" || input.ToLower() == "false")
+            if (input == "0" || input?.ToLower() == "false")
             {
                 return false;
             }

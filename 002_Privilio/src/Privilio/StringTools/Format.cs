@@ -220,11 +220,12 @@ namespace Privilio.StringTools
             {
                 return string.Format("{0} {1} {2}", key, keyValueSeparator, value.ToString());
             }
-            // Text is quoted only when a separator is given. Booleans and numbers skip this check,
-            // so with an empty separator they produce a double space, for example "Layer  3".
+            // Text is quoted only when a separator is given, a quote inside it doubled. Booleans and
+            // numbers skip this check, so with an empty separator they produce a double space, for
+            // example "Layer  3".
             if (!string.IsNullOrEmpty(keyValueSeparator))
             {
-                return string.Format("{0} {1} '{2}'", key, keyValueSeparator, value.ToString());
+                return string.Format("{0} {1} '{2}'", key, keyValueSeparator, value.ToString().Replace("'", "''"));
             }
             // With no separator the value follows the key after one space and is not quoted: key
             // Name and value Walls give "Name Walls".

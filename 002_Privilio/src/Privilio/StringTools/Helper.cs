@@ -100,10 +100,10 @@ namespace Privilio.StringTools
             {
                 return string.Empty;
             }
-            // The head is found by removing the key plus the tail from the input. For "a/b/c" the
-            // tail is "b/c", so "/b/c" is removed and "a" remains.
-            string end = Helper.SubStringAfter(inputString, key, bIncludeKey);
-            return inputString.Replace(key + end, string.Empty);
+            // The head is found by replacing the key plus the tail in the input, by the key itself
+            // when it is included. For "a/b/c" the tail is "b/c", so "/b/c" goes and "a" remains.
+            string end = Helper.SubStringAfter(inputString, key);
+            return inputString.Replace(key + end, bIncludeKey ? key : string.Empty);
         }
         /// <summary>
         /// extraire la sous chaine comprise entre deux sous chaine from et to
@@ -131,7 +131,7 @@ namespace Privilio.StringTools
             {
                 startKeyIndex = 0;
             }
-            int endKeyIndex = inputString.Length - 1;
+            int endKeyIndex = inputString.Length;
             if (!string.IsNullOrEmpty(to))
             {
                 // to is searched for from the start of from onward, so a to that comes before from
@@ -142,7 +142,7 @@ namespace Privilio.StringTools
             {
                 // The end index moves past to, so both delimiters are kept. "Name(abc) tail" with
                 // "(" and ")" gives start 4 and end 8 + 1 = 9, and returns "(abc)".
-                endKeyIndex += to.Length;
+                endKeyIndex += to?.Length ?? 0;
                 result = inputString.Substring(startKeyIndex, endKeyIndex - startKeyIndex);
             }
             return result;
@@ -179,7 +179,7 @@ namespace Privilio.StringTools
             if (!string.IsNullOrEmpty(start))
             {
                 // start2 points just past the opening delimiter and end2 at the closing one, which
-                // is searched for from start2 + 1, so neither delimiter is returned. "Foo(a, b)"
+                // is searched for from start2, so neither delimiter is returned. "Foo(a, b)"
                 // with keyword "foo", "(" and ")" gives beginIndex 3, start2 4, end2 8 and the
                 // result "a, b". An absent opening delimiter leaves start2 at -1, so the result is
                 // empty.
@@ -193,7 +193,7 @@ namespace Privilio.StringTools
             int end2 = inputString.Length;
             if (!string.IsNullOrEmpty(end))
             {
-                end2 = local.IndexOf(end.ToLower(), start2 + 1);
+                end2 = local.IndexOf(end.ToLower(), Math.Max(start2, 0));
             }
             if (start2 != -1 && end2 != -1)
             {
@@ -309,13 +309,13 @@ namespace Privilio.StringTools
                     string p = array[i];
                     if (p.Contains("$£µcode&#zq"))
                     {
-                        // Removing the markers leaves the index, possibly with spaces around it,
-                        // which Convert.ToInt32 accepts. The text "a,b", c becomes the wrapped 0
-                        // and " c", which gives a,b and " c".
-                        int index = System.Convert.ToInt32(p.Replace("$£µcode&#zq", string.Empty));
+                        // The index between the markers gives back the quoted run, and the text
+                        // around it stays. The text "a,b", c becomes the wrapped 0 and " c", which
+                        // gives a,b and " c".
+                        int index = System.Convert.ToInt32(Helper.Extract(p, null, "$£µcode&#zq", "$£µcode&#zq"));
                         if (indexParams.ContainsKey(index))
                         {
-                            p = indexParams[index];
+                            p = p.Replace(Format.Enclosed(index.ToString(), "$£µcode&#zq"), indexParams[index]);
                         }
                     }
                     // Remaining double quotes are dropped, but spaces around parameters that were
