@@ -93,6 +93,20 @@ namespace Tests
         }
 
         [Fact]
+        public void VariablesThatReferToEachOtherStillLoad()
+        {
+            File.WriteAllText(SettingsPath, "<profile><section name=\"General\">" +
+                "<entry name=\"A\" variablename=\"$(A)\">$(B)/a</entry>" +
+                "<entry name=\"B\" variablename=\"$(B)\">$(A)/b</entry>" +
+                "</section></profile>");
+            using (var form = new ApplicationSettingsForm())
+            {
+                form.Show();
+                Assert.Equal(new[] { "A", "B" }, Entries(Find<PropertyGrid>(form, "propertyGrid1")).Keys.OrderBy(k => k));
+            }
+        }
+
+        [Fact]
         public void FilterAndHiddenEntriesNarrowTheGrid()
         {
             File.WriteAllText(SettingsPath, Settings);

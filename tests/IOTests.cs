@@ -121,6 +121,7 @@ namespace Tests
             string emf = WriteEmf();
             string bmp = System.IO.Path.Combine(root, "plan.bmp");
             Assert.True(ImageConverter.EmfTopBmp(emf, bmp, 50));
+            Assert.Equal("BM", System.Text.Encoding.ASCII.GetString(System.IO.File.ReadAllBytes(bmp), 0, 2));
             using (var image = new System.Drawing.Bitmap(bmp))
             {
                 Assert.Equal(50, image.Width);

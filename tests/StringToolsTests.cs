@@ -84,6 +84,8 @@ namespace Tests
                 Thread.CurrentThread.CurrentCulture = new CultureInfo("fr-FR");
                 Assert.Equal(12.5, Privilio.StringTools.Convert.ToDouble("12.5"));
                 Assert.Equal(12.5, Privilio.StringTools.Convert.ToDouble("12,5"));
+                Assert.Equal(1234.5, Privilio.StringTools.Convert.ToDouble("1,234.5"));
+                Assert.Equal(1234.5, Privilio.StringTools.Convert.ToDouble("1.234,5"));
                 Assert.Equal(0.0, Privilio.StringTools.Convert.ToDouble((object)null));
             }
             finally

@@ -108,6 +108,10 @@ namespace CadIOPdf
 				return 0;
 			s = s.Replace(System.Globalization.NumberFormatInfo.CurrentInfo.CurrencySymbol, string.Empty);
 			s = s.Replace(CultureInfo.CurrentCulture.NumberFormat.PercentSymbol, string.Empty);
+			if (s.Contains(".") && s.Contains(","))
+			{
+				s = s.Replace(s.LastIndexOf('.') > s.LastIndexOf(',') ? "," : ".", string.Empty);
+			}
 			s = s.Replace(".", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
 			s = s.Replace(",", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
 			try

@@ -247,7 +247,9 @@ namespace ApplicationSettings
         {
             translated = value;
             bool replace = value.Contains("$(");
-            while (replace)
+            // Each pass resolves one level: variables that refer to each other stop after one pass per variable
+            int passes = 0;
+            while (replace && passes++ < dico.Count)
             {
                 replace = false;
                 foreach (KeyValuePair<string, string> str in dico)
@@ -500,7 +502,7 @@ namespace ApplicationSettings
             List<string> filteredsections = new List<string>();
             foreach (string section in loadedSections)
             {
-                if ((String.IsNullOrEmpty(sectionFilter)) || (section.Contains(sectionFilter)))
+                if ((String.IsNullOrEmpty(sectionFilter)) || (section == sectionFilter) || (section.StartsWith(sectionFilter + SectionKeyCharSeparator)))
                     filteredsections.Add(section);
             }
             return filteredsections.ToArray();
@@ -578,7 +580,8 @@ namespace ApplicationSettings
                         }
                         catch (Exception e)
                         {
-                            SetUIEditorFromAttributes(pd, value, attributes);
+                            pd.SetPropertyType(typeof(string));
+                            pd.SetValue(value.ToString(), true);
                             MessageBox.Show(e.Message);
                         }
                         System.ComponentModel.TypeDescriptor.Refresh(pd);
@@ -925,6 +928,7 @@ namespace ApplicationSettings
                 imageBox.Height = b.Height;
                 imageBox.Width = b.Width;
 
+                imageBox.Image?.Dispose();
                 imageBox.Image = b;
             }
         }

@@ -38,44 +38,57 @@ namespace Privilio.IO
                 , FileMode.Open
                 , FileAccess.Read
             );
-            Metafile mf = new Metafile(inFile);
-            inFile.Close();
+            Metafile mf;
+            try
+            {
+                mf = new Metafile(inFile);
+            }
+            finally
+            {
+                inFile.Close();
+            }
             if (mf == null)
             {
                 return false;
             }
 
-            if (mf.Width == 0 || mf.Height == 0)
+            using (mf)
             {
-                return false;
+                if (mf.Width == 0 || mf.Height == 0)
+                {
+                    return false;
+                }
+
+                float imageRatio = (float)mf.Width / (float)mf.Height;
+
+                if (imageRatio == 0)
+                {
+                    return false;
+                }
+
+                Image raster = null;
+                if (rasterHeight == 0)
+                {
+                    raster = new Bitmap(
+                        mf,
+                        rasterWidth,
+                        Convert.ToInt32(rasterWidth / imageRatio));
+                }
+
+                else
+                {
+                    raster = new Bitmap(
+                        mf,
+                        rasterWidth,
+                        rasterHeight);
+                }
+
+
+                using (raster)
+                {
+                    raster.Save(path, ImageFormat.Bmp);
+                }
             }
-
-            float imageRatio = (float)mf.Width / (float)mf.Height;
-
-            if (imageRatio == 0)
-            {
-                return false;
-            }
-
-            Image raster = null;
-            if (rasterHeight == 0)
-            {
-                raster = new Bitmap(
-                    mf,
-                    rasterWidth,
-                    Convert.ToInt32(rasterWidth / imageRatio));
-            }
-
-            else
-            {
-                raster = new Bitmap(
-                    mf,
-                    rasterWidth,
-                    rasterHeight);
-            }
-
-
-            raster.Save(path);
 
             return System.IO.File.Exists(path);
         }

@@ -9,7 +9,7 @@ namespace Privilio.IO
     {
         public static bool CheckAllSubDirExistence(string filePath)
         {
-            string di = System.IO.Path.GetDirectoryName(filePath);
+            string di = System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(filePath));
             if (!System.IO.Directory.Exists(di))
             {
                 System.IO.Directory.CreateDirectory(di);
@@ -55,7 +55,7 @@ namespace Privilio.IO
         public static string RemoveFileExt(string fileName)
         {
             int lastIndex = fileName.LastIndexOf(".");
-            if (lastIndex < 0)
+            if (lastIndex < 0 || lastIndex < fileName.LastIndexOfAny(new char[] { '/', '\\' }))
             {
                 return fileName;
             }

@@ -128,7 +128,7 @@ namespace Privilio.StringTools
                     string.Format("{0} {1} '{2}'"
                     , key
                     , keyValueSeparator
-                    , value.ToString()
+                    , value.ToString().Replace("'", "''")
                     );
             }
 
@@ -194,6 +194,10 @@ namespace Privilio.StringTools
 
             s = s.Replace(System.Globalization.NumberFormatInfo.CurrentInfo.CurrencySymbol, string.Empty);
             s = s.Replace(System.Globalization.CultureInfo.CurrentCulture.NumberFormat.PercentSymbol, string.Empty);
+            if (s.Contains(".") && s.Contains(","))
+            {
+                s = s.Replace(s.LastIndexOf('.') > s.LastIndexOf(',') ? "," : ".", string.Empty);
+            }
             s = s.Replace(".", System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
             s = s.Replace(",", System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
 
@@ -212,11 +216,11 @@ namespace Privilio.StringTools
 
         public static bool ToBoolean(string input)
         {
-            if (input == "1" || input.ToLower() == "true")
+            if (input == "1" || input?.ToLower() == "true")
             {
                 return true;
             }
-            if (input == "0" || input.ToLower() == "false")
+            if (input == "0" || input?.ToLower() == "false")
             {
                 return false;
             }
@@ -277,8 +281,8 @@ namespace Privilio.StringTools
             {
                 return string.Empty;
             }
-            string after = SubStringAfter(inputString, key, bIncludeKey);
-            return inputString.Replace(key + after, string.Empty);
+            string after = SubStringAfter(inputString, key);
+            return inputString.Replace(key + after, bIncludeKey ? key : string.Empty);
         }
         public static string SubString(string inputString, string from, string to)
         {
@@ -297,14 +301,14 @@ namespace Privilio.StringTools
             {
                 fromIndex = 0;
             }
-            int toIndex = inputString.Length - 1;
+            int toIndex = inputString.Length;
             if (!string.IsNullOrEmpty(to))
             {
                 toIndex = lowerCasedInputString.IndexOf(to.ToLower(), fromIndex);
             }
             if (fromIndex != -1 && toIndex != -1)
             {
-                toIndex += to.Length;
+                toIndex += to?.Length ?? 0;
                 outputString = inputString.Substring(fromIndex, toIndex - fromIndex);
             }
             return outputString;
@@ -338,7 +342,7 @@ namespace Privilio.StringTools
             int endIndex = inputString.Length;
             if (!string.IsNullOrEmpty(end))
             {
-                endIndex = lowerCasedInputString.IndexOf(end.ToLower(), startIndex + 1);
+                endIndex = lowerCasedInputString.IndexOf(end.ToLower(), Math.Max(startIndex, 0));
             }
             if (startIndex != -1 && endIndex != -1)
             {
@@ -358,7 +362,7 @@ namespace Privilio.StringTools
         public static Dictionary<string, string> ExtractFormatedParameters(string inputString, string keyword, string start, string end)
         {
             Dictionary<string, string> myDictionary = new Dictionary<string, string>();
-            string parameterNames = Extract(inputString, keyword, "(", ")");
+            string parameterNames = Extract(inputString, keyword, start, end);
             parameterNames = parameterNames.Replace("\"", string.Empty);
             if (!string.IsNullOrEmpty(parameterNames))
             {
@@ -370,7 +374,7 @@ namespace Privilio.StringTools
                         string[] s = s1.Split('=');
                         if (s.Length == 2)
                         {
-                            myDictionary.Add(s[0].TrimStart().TrimEnd(), s[1].TrimStart().TrimEnd());
+                            myDictionary[s[0].TrimStart().TrimEnd()] = s[1].TrimStart().TrimEnd();
                         }
                     }
 
@@ -383,7 +387,7 @@ namespace Privilio.StringTools
             List<string> myList = new List<string>();
             Dictionary<int, string> quotedStrings = new Dictionary<int, string>();
 
-            string parameterNames = Extract(inputString, keyword, "(", ")");
+            string parameterNames = Extract(inputString, keyword, start, end);
             if (!string.IsNullOrEmpty(parameterNames))
             {
                 foreach (System.Text.RegularExpressions.Match match in System.Text.RegularExpressions.Regex.Matches(parameterNames, @"""[^""]*"""))
@@ -400,10 +404,10 @@ namespace Privilio.StringTools
                     string parameter = parameterName;
                     if (parameter.Contains("$£µcode&#zq"))
                     {
-                        int index = System.Convert.ToInt32(parameterName.Replace("$£µcode&#zq", string.Empty));
+                        int index = System.Convert.ToInt32(Extract(parameterName, null, "$£µcode&#zq", "$£µcode&#zq"));
                         if (quotedStrings.ContainsKey(index))
                         {
-                            parameter = quotedStrings[index];
+                            parameter = parameterName.Replace(Format.Enclosed(index.ToString(), "$£µcode&#zq"), quotedStrings[index]);
                         }
                     }
                     myList.Add(parameter.Replace("\"", string.Empty));

@@ -68,9 +68,14 @@ namespace Privilio.StringTools
             // gives 50, not 0.5.
             s = s.Replace(NumberFormatInfo.CurrentInfo.CurrencySymbol, string.Empty);
             s = s.Replace(CultureInfo.CurrentCulture.NumberFormat.PercentSymbol, string.Empty);
-            // Both '.' and ',' become the current decimal separator, so under a comma culture
-            // "12.5" turns into "12,5" and parses as 12.5. Input should carry at most one such
-            // mark.
+            // When both '.' and ',' appear, the last one is the decimal mark and the other kind
+            // separates thousands, so "1,234.5" and "1.234,5" give 1234.5. Then both become the
+            // current decimal separator, so under a comma culture "12.5" turns into "12,5" and
+            // parses as 12.5.
+            if (s.Contains(".") && s.Contains(","))
+            {
+                s = s.Replace(s.LastIndexOf('.') > s.LastIndexOf(',') ? "," : ".", string.Empty);
+            }
             s = s.Replace(".", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
             s = s.Replace(",", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
             try

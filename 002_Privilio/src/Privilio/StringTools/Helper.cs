@@ -2,8 +2,9 @@
  * Finds and cuts substrings in keyword expressions such as Name(a, b) or Style(k = v; k2 = v2),
  * and tests whether text is a plain number. Searches run on a lower-cased copy while the result is
  * cut from the original, so matching ignores case but the returned text keeps its casing. Extract
- * is the core step: the parameter parsers call it with "(" and ")" to get the text inside the
- * first parentheses after the keyword, then split that text on ';' or ','. The class holds no
+ * is the core step: the parameter parsers call it with their start and end delimiters, such as
+ * "(" and ")", to get the text inside the first pair after the keyword, then split that text on
+ * ';' or ','. The class holds no
  * state.
  */
 using System;
@@ -236,9 +237,10 @@ namespace Privilio.StringTools
         public static Dictionary<string, string> ExtractFormatedParameters(string inputString, string keyword, string start, string end)
         {
             Dictionary<string, string> result = new Dictionary<string, string>();
-            // Takes the text inside the first parentheses after the keyword. All double quotes are
-            // dropped before splitting on ';', so a ';' inside a quoted value still splits it.
-            string local = Helper.Extract(inputString, keyword, "(", ")");
+            // Takes the text inside the first start and end delimiters after the keyword. All double
+            // quotes are dropped before splitting on ';', so a ';' inside a quoted value still
+            // splits it.
+            string local = Helper.Extract(inputString, keyword, start, end);
             local = local.Replace("\"", string.Empty);
             if (!string.IsNullOrEmpty(local))
             {
@@ -252,8 +254,8 @@ namespace Privilio.StringTools
                     string p = array[i];
                     // Pieces with no '=' or with more than one are skipped. Trim calls with an
                     // empty array strip white space, so Style(Color = "red"; Width = 2) gives
-                    // Color mapped to red and Width mapped to 2. A repeated key makes Add throw
-                    // ArgumentException.
+                    // Color mapped to red and Width mapped to 2. A repeated key keeps its last
+                    // value.
                     if (p.Contains("="))
                     {
                         string[] split = p.Split(new char[]
@@ -262,7 +264,7 @@ namespace Privilio.StringTools
                         });
                         if (split.Length == 2)
                         {
-                            result.Add(split[0].TrimStart(new char[0]).TrimEnd(new char[0]), split[1].TrimStart(new char[0]).TrimEnd(new char[0]));
+                            result[split[0].TrimStart(new char[0]).TrimEnd(new char[0])] = split[1].TrimStart(new char[0]).TrimEnd(new char[0]);
                         }
                     }
                 }
@@ -283,7 +285,7 @@ namespace Privilio.StringTools
             Dictionary<int, string> indexParams = new Dictionary<int, string>();
             // Quoted values may contain commas, so before splitting, each quoted run is replaced
             // by its match index wrapped in the marker token, and restored afterwards.
-            string local = Helper.Extract(inputString, keyword, "(", ")");
+            string local = Helper.Extract(inputString, keyword, start, end);
             if (!string.IsNullOrEmpty(local))
             {
                 // Match indices are distinct positions in local, so they can serve as dictionary
