@@ -4,8 +4,7 @@
  * cut from the original, so matching ignores case but the returned text keeps its casing. Extract
  * is the core step: the parameter parsers call it with their start and end delimiters, such as
  * "(" and ")", to get the text inside the first pair after the keyword, then split that text on
- * ';' or ','. The class holds no
- * state.
+ * ';' or ','. The class holds no state.
  */
 using System;
 using System.Collections.Generic;
