@@ -1,3 +1,7 @@
+/*
+ * An earlier form of the Format, Convert and Helper classes of Format.cs, Convert.cs and Helper.cs,
+ * which are the ones compiled: Privilio.csproj leaves this file out of the build.
+ */
 using System;
 using System.Collections.Generic;
 using System.IO;
