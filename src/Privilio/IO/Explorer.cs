@@ -1,5 +1,3 @@
-using System.Windows.Forms;
-using System.IO;
 using System.Diagnostics;
 
 namespace Privilio.IO
@@ -10,8 +8,7 @@ namespace Privilio.IO
         {
             if (System.IO.File.Exists(filepath))
             {
-                string s = "/select, \"" + filepath + "\"";
-                Process.Start("explorer.exe", s);
+                Process.Start("explorer.exe", "/select, \"" + filepath + "\"");
             }
             else if (System.IO.Directory.Exists(filepath))
             {

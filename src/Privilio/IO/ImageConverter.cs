@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
-using System.Windows.Forms;
 namespace Privilio.IO
 {
     public class ImageConverter
@@ -59,7 +58,7 @@ namespace Privilio.IO
                     return false;
                 }
 
-                float imageRatio = (float)mf.Width / (float)mf.Height;
+                float imageRatio = (float)mf.Width / mf.Height;
 
                 if (imageRatio == 0)
                 {

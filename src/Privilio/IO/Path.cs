@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Windows.Forms;
 
 namespace Privilio.IO
 {
@@ -40,8 +38,7 @@ namespace Privilio.IO
             {
                 return false;
             }
-            bool dirPathExists = System.IO.Directory.Exists(path);
-            return dirPathExists;
+            return System.IO.Directory.Exists(path);
         }
         public static bool FilePathExists(string path, bool bVerbose = false)
         {
@@ -49,8 +46,7 @@ namespace Privilio.IO
             {
                 return false;
             }
-            bool filePathExists = System.IO.File.Exists(path);
-            return filePathExists;
+            return System.IO.File.Exists(path);
         }
         public static string RemoveFileExt(string fileName)
         {
@@ -59,8 +55,7 @@ namespace Privilio.IO
             {
                 return fileName;
             }
-            string scriptName = fileName.Substring(0, lastIndex);
-            return scriptName;
+            return fileName.Substring(0, lastIndex);
         }
         public static string ExtractFileName(string fileName)
         {
@@ -82,31 +77,31 @@ namespace Privilio.IO
         }
         public static bool IsJpeg(string path)
         {
-            return System.IO.Path.GetExtension(path).ToLower() == ".jpeg".ToLower() || System.IO.Path.GetExtension(path).ToLower() == ".jpg".ToLower();
+            return System.IO.Path.GetExtension(path).ToLower() == ".jpeg" || System.IO.Path.GetExtension(path).ToLower() == ".jpg";
         }
         public static bool IsPng(string path)
         {
-            return System.IO.Path.GetExtension(path).ToLower() == ".Png".ToLower();
+            return System.IO.Path.GetExtension(path).ToLower() == ".png";
         }
         public static bool IsBmp(string path)
         {
-            return System.IO.Path.GetExtension(path).ToLower() == ".Bmp".ToLower();
+            return System.IO.Path.GetExtension(path).ToLower() == ".bmp";
         }
 
 
         public static bool IsPdf(string path)
         {
-            return System.IO.Path.GetExtension(path).ToLower() == ".pdf".ToLower();
+            return System.IO.Path.GetExtension(path).ToLower() == ".pdf";
         }
 
         public static bool IsEmf(string path)
         {
-            return System.IO.Path.GetExtension(path).ToLower() == ".Emf".ToLower();
+            return System.IO.Path.GetExtension(path).ToLower() == ".emf";
         }
 
         public static bool IsWmf(string path)
         {
-            return System.IO.Path.GetExtension(path).ToLower() == ".Wmf".ToLower();
+            return System.IO.Path.GetExtension(path).ToLower() == ".wmf";
         }
 
         public static bool IsImageBitmap(string path)
@@ -120,39 +115,39 @@ namespace Privilio.IO
 
         public static bool IsCatalog(string path)
         {
-            return System.IO.Path.GetExtension(path).ToLower() == ".cat".ToLower();
+            return System.IO.Path.GetExtension(path).ToLower() == ".cat";
         }
         public static bool IsDico(string path)
         {
-            return System.IO.Path.GetExtension(path).ToLower() == ".lng".ToLower();
+            return System.IO.Path.GetExtension(path).ToLower() == ".lng";
         }
         public static bool IsCsharp(string path)
         {
-            return System.IO.Path.GetExtension(path).ToLower() == ".cs".ToLower();
+            return System.IO.Path.GetExtension(path).ToLower() == ".cs";
         }
         public static bool IsVbDotNet(string path)
         {
-            return System.IO.Path.GetExtension(path).ToLower() == ".vb".ToLower();
+            return System.IO.Path.GetExtension(path).ToLower() == ".vb";
         }
         public static bool IsJavascript(string path)
         {
-            return System.IO.Path.GetExtension(path).ToLower() == ".js".ToLower();
+            return System.IO.Path.GetExtension(path).ToLower() == ".js";
         }
         public static bool IsCSV(string path)
         {
-            return System.IO.Path.GetExtension(path).ToLower() == ".csv".ToLower();
+            return System.IO.Path.GetExtension(path).ToLower() == ".csv";
         }
         public static bool IsXLSX(string path)
         {
-            return System.IO.Path.GetExtension(path).ToLower() == ".xlsx".ToLower();
+            return System.IO.Path.GetExtension(path).ToLower() == ".xlsx";
         }
         public static bool IsXLS(string path)
         {
-            return System.IO.Path.GetExtension(path).ToLower() == ".xls".ToLower();
+            return System.IO.Path.GetExtension(path).ToLower() == ".xls";
         }
         public static bool IsSCN(string path)
         {
-            return System.IO.Path.GetExtension(path).ToLower() == ".scn".ToLower();
+            return System.IO.Path.GetExtension(path).ToLower() == ".scn";
         }
         public static string ExtractFileDir(String aDocumentFilePath)
         {

@@ -1,8 +1,5 @@
 namespace Privilio.ObjectTools
 {
-	using System;
-
-
 	public static class Helper
 	{
         #region Object tests

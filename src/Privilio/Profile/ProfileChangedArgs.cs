@@ -4,14 +4,6 @@
  * adds a writable Cancel flag, so a handler can ask that the pending change not go ahead.
  */
 using System;
-using System.Windows.Forms;
-using System.Drawing.Design;
-using System.ComponentModel.Design;
-using System.Net.Sockets;
-using System.Net.NetworkInformation;
-using System.Security.Cryptography;
-using System.Data.SqlClient;
-using System.Security.Principal;
 
 namespace Privilio.Profile
 {

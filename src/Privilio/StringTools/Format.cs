@@ -6,7 +6,6 @@
  * "()". KeyValueClause builds a single comparison clause for filtering, and quotes the value only
  * when it is neither a boolean nor a number.
  */
-using System;
 namespace Privilio.StringTools
 {
     /// <summary>

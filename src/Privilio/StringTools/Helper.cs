@@ -19,7 +19,7 @@ namespace Privilio.StringTools
             // at least one final digit. The whole input must equal the first match, so "-3,5" and
             // ".5" are numbers, while "3.", "1e5", "1.2.3" and "" are not. The input must not be
             // null.
-            Regex regex = new Regex("[-+]?(\\d*[.,])?\\d+", RegexOptions.IgnoreCase);
+            Regex regex = new Regex(RegExpression.Number, RegexOptions.IgnoreCase);
             if (!regex.IsMatch(input))
             {
                 return false;
@@ -35,10 +35,9 @@ namespace Privilio.StringTools
         {
             // An empty string passes because the loop never runs. char.IsLetter also accepts
             // accented and non-Latin letters.
-            string s = value;
-            for (int i = 0; i < s.Length; i++)
+            for (int i = 0; i < value.Length; i++)
             {
-                if (!char.IsLetter(s[i]))
+                if (!char.IsLetter(value[i]))
                 {
                     return false;
                 }
@@ -217,11 +216,9 @@ namespace Privilio.StringTools
             // match text left by an earlier removal. The result is true only when some text
             // remains. filters must not be null.
             outputString = Helper.Extract(inputString, keyword, start, end);
-            string[] array = filters;
-            for (int i = 0; i < array.Length; i++)
+            foreach (string filter in filters)
             {
-                string content = array[i];
-                outputString = outputString.Replace(content, string.Empty);
+                outputString = outputString.Replace(filter, string.Empty);
             }
             return !string.IsNullOrEmpty(outputString);
         }
@@ -243,27 +240,18 @@ namespace Privilio.StringTools
             local = local.Replace("\"", string.Empty);
             if (!string.IsNullOrEmpty(local))
             {
-                string[] parameters = local.Split(new char[]
+                string[] parameters = local.Split(';');
+                foreach (string p in parameters)
                 {
-                    ';'
-                });
-                string[] array = parameters;
-                for (int i = 0; i < array.Length; i++)
-                {
-                    string p = array[i];
-                    // Pieces with no '=' or with more than one are skipped. Trim calls with an
-                    // empty array strip white space, so Style(Color = "red"; Width = 2) gives
-                    // Color mapped to red and Width mapped to 2. A repeated key keeps its last
-                    // value.
+                    // Pieces with no '=' or with more than one are skipped. Keys and values are
+                    // trimmed of white space, so Style(Color = "red"; Width = 2) gives Color
+                    // mapped to red and Width mapped to 2. A repeated key keeps its last value.
                     if (p.Contains("="))
                     {
-                        string[] split = p.Split(new char[]
-                        {
-                            '='
-                        });
+                        string[] split = p.Split('=');
                         if (split.Length == 2)
                         {
-                            result[split[0].TrimStart(new char[0]).TrimEnd(new char[0])] = split[1].TrimStart(new char[0]).TrimEnd(new char[0]);
+                            result[split[0].TrimStart().TrimEnd()] = split[1].TrimStart().TrimEnd();
                         }
                     }
                 }
@@ -299,24 +287,21 @@ namespace Privilio.StringTools
                     // Replace acts on every equal quoted value, so a repeated value is replaced on
                     // its first pass, later passes find nothing, and every copy is restored from
                     // the first index.
-                    local = local.Replace(param.Value, Format.Enclosed(param.Key.ToString(), "$£µcode&#zq"));
+                    local = local.Replace(param.Value, Format.Enclosed(param.Key.ToString(), Const.Encode));
                 }
-                string[] array = local.Split(new char[]
+                string[] parameters = local.Split(',');
+                for (int i = 0; i < parameters.Length; i++)
                 {
-                    ','
-                });
-                for (int i = 0; i < array.Length; i++)
-                {
-                    string p = array[i];
-                    if (p.Contains("$£µcode&#zq"))
+                    string p = parameters[i];
+                    if (p.Contains(Const.Encode))
                     {
                         // The index between the markers gives back the quoted run, and the text
                         // around it stays. The text "a,b", c becomes the wrapped 0 and " c", which
                         // gives a,b and " c".
-                        int index = System.Convert.ToInt32(Helper.Extract(p, null, "$£µcode&#zq", "$£µcode&#zq"));
+                        int index = System.Convert.ToInt32(Helper.Extract(p, null, Const.Encode, Const.Encode));
                         if (indexParams.ContainsKey(index))
                         {
-                            p = p.Replace(Format.Enclosed(index.ToString(), "$£µcode&#zq"), indexParams[index]);
+                            p = p.Replace(Format.Enclosed(index.ToString(), Const.Encode), indexParams[index]);
                         }
                     }
                     // Remaining double quotes are dropped, but spaces around parameters that were
