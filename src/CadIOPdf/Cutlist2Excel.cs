@@ -7,9 +7,6 @@ using System.Data.OleDb;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using Privilio.StringTools;
-using Privilio.ObjectTools;
-using Syncfusion.XlsIO.Implementation;
 
 namespace CadIOPdf
 {
@@ -55,7 +52,7 @@ namespace CadIOPdf
 		public void Run()
 		{
 			bool writeHeader = true;
-			bool useIFulAndIEmptyRows = true;
+			bool alternateRowColors = true;
 			Program.RegisterSyncfusionLicense();
 			ExcelEngine syncfusionExcel = new ExcelEngine();
 			FileStream fileStream = new FileStream(CommandLineXlsxTemplateFilePath, FileMode.Open);
@@ -102,7 +99,6 @@ namespace CadIOPdf
 						headerNumberFormats.Add(header.Text, header.NumberFormat);
 				}
 				Color headerBkColor = headerFirstCell.CellStyle.Color;
-				ExcelKnownColors headerBkColorIndex = headerFirstCell.CellStyle.ColorIndex;
 				double defaultRowHeight = headerFirstCell.RowHeight;
 				int startRow = headerFirstCell.LastRow;
 				int startCol = headerFirstCell.Column;
@@ -111,7 +107,6 @@ namespace CadIOPdf
 				IRange beginRowFirstCell = sheet.Range[beginRow, startCol];
 				if (beginRowFirstCell == null)
 					throw new Exception("firstCell of new Header not found");
-				Color dataFirstRowBkColor = beginRowFirstCell.CellStyle.Color;
 
 				//-- Write Header
 				if (writeHeader)
@@ -183,13 +178,13 @@ namespace CadIOPdf
 							curGroupByString = str;
 						}
 
-						if (useIFulAndIEmptyRows)
+						if (alternateRowColors)
 						{
 							if ((rowIndex % 2) != 0)
 							{
 								Privilio.HSLColor aColor = new Privilio.HSLColor(headerBkColor);
 								aColor.Luminosity = 220;
-								aCell.CellStyle.Color = (Color)aColor;
+								aCell.CellStyle.Color = aColor;
 							}
 							else
 							{
@@ -228,8 +223,8 @@ namespace CadIOPdf
 			{
 				aConnection.Open();
 
-				var adapter1 = new OleDbDataAdapter(aCommand);
-				adapter1.Fill(dataTable);
+				var adapter = new OleDbDataAdapter(aCommand);
+				adapter.Fill(dataTable);
 				return dataTable;
 			}
 		}

@@ -1,4 +1,3 @@
-using Privilio.StringTools;
 using Syncfusion.Pdf;
 using Syncfusion.Pdf.Graphics;
 using Syncfusion.Pdf.Interactive;
@@ -6,7 +5,6 @@ using System;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
-using Privilio.ObjectTools;
 namespace CadIOPdf
 {
     class Pdf3dGenerator
@@ -27,14 +25,7 @@ namespace CadIOPdf
 		{
 			if (File.Exists(CommandLineU3dFilePath))
 			{
-				string title = CommandLineTitle;
-				string date = CommandLineDate;
-				string u3dpath = CommandLineU3dFilePath;
-				string viewsParameters = CommandLineViews ;
-				string pdfpath = CommandLinePdfFilePath;
-				string logoPath = CommandLineLogoFilePath;
-
-				CreatePdf3d(title, date, u3dpath, logoPath, viewsParameters, pdfpath);
+				CreatePdf3d(CommandLineTitle, CommandLineDate, CommandLineU3dFilePath, CommandLineLogoFilePath, CommandLineViews, CommandLinePdfFilePath);
 			}
 		}
 
@@ -70,15 +61,15 @@ namespace CadIOPdf
 			PdfGraphics graphics = page.Graphics;
 			PdfFont font = new PdfStandardFont(PdfFontFamily.Helvetica, 14, PdfFontStyle.Bold);
 			PdfFont fontDate = new PdfStandardFont(PdfFontFamily.Helvetica, 10, PdfFontStyle.Regular);
-			PdfStringFormat verticalFormat = new PdfStringFormat();
-			verticalFormat.TextDirection = PdfTextDirection.RightToLeft;
-			verticalFormat.Alignment = PdfTextAlignment.Center;
+			PdfStringFormat centeredFormat = new PdfStringFormat();
+			centeredFormat.TextDirection = PdfTextDirection.RightToLeft;
+			centeredFormat.Alignment = PdfTextAlignment.Center;
 
 			int lineheight = 20;
-			graphics.DrawString(title, font, PdfBrushes.Black, new RectangleF(pdfOrigineX, pdfOrigineY, pdfWidth, lineheight), verticalFormat);
+			graphics.DrawString(title, font, PdfBrushes.Black, new RectangleF(pdfOrigineX, pdfOrigineY, pdfWidth, lineheight), centeredFormat);
 			pdfOrigineY += lineheight;
 			pdfOrigineY += 5;
-			graphics.DrawString(date, fontDate, PdfBrushes.Black, new RectangleF(pdfOrigineX, pdfOrigineY, pdfWidth, lineheight), verticalFormat);
+			graphics.DrawString(date, fontDate, PdfBrushes.Black, new RectangleF(pdfOrigineX, pdfOrigineY, pdfWidth, lineheight), centeredFormat);
 			pdfOrigineY += lineheight;
 			pdfOrigineY += 5;
 
@@ -118,22 +109,21 @@ namespace CadIOPdf
 			{
 				return System.Convert.ToDouble(s);
 			}
-			catch (Exception e)
+			catch (Exception)
 			{
-				var res = Double.Parse(s, CultureInfo.InvariantCulture);
-				return res;
+				return Double.Parse(s, CultureInfo.InvariantCulture);
 			}
 		}
 
 		private void CreateViews(Pdf3DAnnotation pdf3dAnnotation, string viewsParameters)
 		{
-			string[] arr = viewsParameters == null ? new string[0] : viewsParameters.Split('|');
-			foreach (var param in arr)
+			string[] views = viewsParameters == null ? new string[0] : viewsParameters.Split('|');
+			foreach (var param in views)
 			{
 				string ViewName = Privilio.StringTools.Helper.Extract(param, "name", "{", "}");
 				string LightingType = Privilio.StringTools.Helper.Extract(param, "lighting", "{type=", "}");
 				string RenderMode = Privilio.StringTools.Helper.Extract(param, "rendermode", "{type=", "}");
-				string LightStyle = Privilio.StringTools.Helper.Extract(param, "background", "{fillcolor={rgb ", "}}");
+				string BackgroundRgb = Privilio.StringTools.Helper.Extract(param, "background", "{fillcolor={rgb ", "}}");
 				string CameraToWorldMatrix = Privilio.StringTools.Helper.Extract(param, "camera2world", "{", "}");
 				string CenterOfOrbit = Privilio.StringTools.Helper.Extract(param + "|", "cameradistance", "=", "|");
 				Pdf3DLighting lighting = new Pdf3DLighting();
@@ -209,26 +199,26 @@ namespace CadIOPdf
 					rendermode.Style = Pdf3DRenderStyle.ShadedIllustration;
 				}
 
-				Pdf3DBackground bk = new Pdf3DBackground();
-				bk.ApplyToEntireAnnotation = true;
-				PdfColor color1 = new PdfColor(Color.Silver);
-				var arr1 = LightStyle.Split(' ');
-				if (arr1 != null && (arr1.Length == 3))
+				Pdf3DBackground background = new Pdf3DBackground();
+				background.ApplyToEntireAnnotation = true;
+				PdfColor color = new PdfColor(Color.Silver);
+				var rgb = BackgroundRgb.Split(' ');
+				if (rgb != null && (rgb.Length == 3))
 				{
-					color1.R = System.Convert.ToByte((255 * ToDouble(arr1[0])));
-					color1.G = System.Convert.ToByte((255 * ToDouble(arr1[1])));
-					color1.B = System.Convert.ToByte((255 * ToDouble(arr1[2])));
+					color.R = System.Convert.ToByte(255 * ToDouble(rgb[0]));
+					color.G = System.Convert.ToByte(255 * ToDouble(rgb[1]));
+					color.B = System.Convert.ToByte(255 * ToDouble(rgb[2]));
 				}
-				bk.Color = color1;
+				background.Color = color;
 
 				Pdf3DView view = new Pdf3DView();
 
 				int i = 0;
-				var arr2 = CameraToWorldMatrix.Split(' ');
-				if (arr2 != null && (arr2.Length == 12))
+				var matrix = CameraToWorldMatrix.Split(' ');
+				if (matrix != null && (matrix.Length == 12))
 				{
 					float[] cam = new float[12];
-					foreach (var item in arr2)
+					foreach (var item in matrix)
 					{
 						cam[i++] = (float)ToDouble(item);
 					}
@@ -239,7 +229,7 @@ namespace CadIOPdf
 					view.CenterOfOrbit = (float)ToDouble(CenterOfOrbit);
 				}
 				view.ExternalName = ViewName;
-				view.Background = bk;
+				view.Background = background;
 				view.LightingScheme = lighting;
 				view.RenderMode = rendermode;
 				view.InternalName = Guid.NewGuid().ToString("N");
