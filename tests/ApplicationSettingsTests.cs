@@ -118,7 +118,7 @@ namespace Tests
 
                 Find<TextBox>(form, "filterTextBox").Text = "EXPORT";
                 Assert.Equal(new[] { "Output" }, Entries(grid).Keys);
-                Find<Button>(form, "button1").PerformClick();
+                Find<Button>(form, "filterClearButton").PerformClick();
                 Assert.Equal(5, Entries(grid).Count);
             }
         }

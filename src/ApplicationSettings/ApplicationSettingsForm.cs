@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.IO;
 using System.Xml;
-using System.Reflection;
 
 
 using Privilio.Profile; // for settings file management
@@ -76,13 +75,12 @@ namespace ApplicationSettings
             DynamicTypeDescriptor.TypeDescriptor.GetTypeDescriptor(this).GetProperties().Clear();
                
                 } }
-        void Form1_Load(object sender, EventArgs e)
+        void ApplicationSettingsForm_Load(object sender, EventArgs e)
         {            
             InitAll(null);
             if (treeView1.Nodes.Count>0)
             {
-                TreeNode tn = treeView1.Nodes[0];
-                treeView1.SelectedNode = tn;
+                treeView1.SelectedNode = treeView1.Nodes[0];
             }            
         }
         bool InitAll(string section)
@@ -105,9 +103,8 @@ namespace ApplicationSettings
             FillTree(treeView1.Nodes, Settings);
             if (!String.IsNullOrEmpty(section))
             {
-                string s = section;
-                SelectNodefromSection(ref s);
-                FillPropertyGrid(Settings, s);
+                SelectNodefromSection(ref section);
+                FillPropertyGrid(Settings, section);
             }
             return true;
         }
@@ -152,20 +149,20 @@ namespace ApplicationSettings
             {
                 foreach (string entry in settings.GetEntryNames(section))
                 {
-                    object value = null;
-                    object envvar = settings.GetValue(section, entry, out value);
-                    if (value is XmlAttributeCollection)
+                    object attributeobject = null;
+                    object value = settings.GetValue(section, entry, out attributeobject);
+                    if (attributeobject is XmlAttributeCollection)
                     {
                         try
                         {
-                            XmlAttributeCollection attributes = (XmlAttributeCollection)value;
+                            XmlAttributeCollection attributes = (XmlAttributeCollection)attributeobject;
 
                             if (AvoidEntry(attributes,false))
                                 continue;
                             XmlAttribute variablename = attributes[attributename];
                             if (variablename == null || String.IsNullOrEmpty(variablename.Value))
                                 continue;
-                            AddInDico(ref dico, variablename.Value, envvar as string);
+                            AddInDico(ref dico, variablename.Value, value as string);
                         }
                         catch (Exception e)
                         {
@@ -276,7 +273,7 @@ namespace ApplicationSettings
             if (!(value is string))
                 return false;
             string str = value as string;
-            translated = str as string;
+            translated = str;
             
             if (!ApplyDico(this.ValueVariables, str, out translated))
                 return false;
@@ -472,8 +469,7 @@ namespace ApplicationSettings
             string section = string.Empty;
             if (node != null)
             {
-                string path = node.FullPath;
-                section = Path2IniKeySeparator(path);
+                section = Path2IniKeySeparator(node.FullPath);
             }
             FillPropertyGrid(settings, section);
         }
@@ -617,7 +613,7 @@ namespace ApplicationSettings
                         IEnumerable<string> collection = Privilio.StringsHelper.ConvertFromString(values.Value) as IEnumerable<string>;
                         if (collection != null)
                         {
-                            foreach (string str in collection as string[])
+                            foreach (string str in collection)
                             {
                                 pd.StandardValues.Add(new StandardValue(str, str));
                             }
@@ -722,8 +718,8 @@ namespace ApplicationSettings
                         // This id is used to search in a resource with the Strings section
                         if (Localizer == null)
                             break;
-                        object folder;
-                        object description=Localizer.GetValue("Strings", attr.Value, out folder);
+                        object stringattributes;
+                        object description=Localizer.GetValue("Strings", attr.Value, out stringattributes);
                         if (description==null)
                             break;
                         pd.Attributes.Add(new DescriptionAttribute(description.ToString()), true);
@@ -750,34 +746,34 @@ namespace ApplicationSettings
                     case "image":
                         string img = attr.Value;
                         string exe = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
-                        string res = Path.Combine(exe, img);
-                        if (System.IO.File.Exists(res))
-                            pd.ImagePath = res;
+                        string imagepath = Path.Combine(exe, img);
+                        if (System.IO.File.Exists(imagepath))
+                            pd.ImagePath = imagepath;
                         break;
                 }
             }
             
             // Handle variables
             
-            string variablepropertytype = string.Empty;
+            string translatedvalue = string.Empty;
 
-            if (value is string && TryApplyValueVariablesDico(value, out variablepropertytype))
+            if (value is string && TryApplyValueVariablesDico(value, out translatedvalue))
             {
-                EditorAttribute ed = DynamicTypeDescriptor.AttributeExt.GetAttribute<EditorAttribute>(pd) as EditorAttribute;
+                EditorAttribute ed = DynamicTypeDescriptor.AttributeExt.GetAttribute<EditorAttribute>(pd);
                 if (ed != null)
                     if (ed.EditorTypeName.Contains(typeof(UIFileTypeEditor).Name) || ed.EditorTypeName.Contains(typeof(UIDirectoryTypeEditor).Name))
                     {
-                        variablepropertytype = Privilio.IO.Path.ConvertToLocalPath(variablepropertytype);
-                        UpdateIconFromEditorAttributeAndValue(pd, variablepropertytype);
+                        translatedvalue = Privilio.IO.Path.ConvertToLocalPath(translatedvalue);
+                        UpdateIconFromEditorAttributeAndValue(pd, translatedvalue);
                     }
                 string expandedvariablevaluestring = string.Empty;
                 if (!variablevalue)
                 {
-                    pd.SetValue(variablepropertytype, true);
+                    pd.SetValue(translatedvalue, true);
                     expandedvariablevaluestring += "value : [" + (value as string) + "]";
                 }
                 else
-                    expandedvariablevaluestring += "interpreted as  [" + variablepropertytype + "] ";
+                    expandedvariablevaluestring += "interpreted as  [" + translatedvalue + "] ";
                 // Update description
                 string description = string.Empty;
                 DescriptionAttribute des = DynamicTypeDescriptor.AttributeExt.GetAttribute<DescriptionAttribute>(pd);
@@ -810,7 +806,7 @@ namespace ApplicationSettings
            
 
             EditorAttribute ed = 
-                AttributeExt.GetAttribute<EditorAttribute>(pd) as EditorAttribute;
+                AttributeExt.GetAttribute<EditorAttribute>(pd);
             if (ed != null)
                 if (ed.EditorTypeName.Contains(typeof(UIFileTypeEditor).Name))
                      UpdateFileIconFromPath(pd,value);
@@ -846,8 +842,7 @@ namespace ApplicationSettings
             string label =propertyGrid1.SelectedGridItem.Label;
             object value = propertyGrid1.SelectedGridItem.Value;
 
-            bool canconvertvalueintostring = pd.Converter.CanConvertTo(typeof(string));
-            if (canconvertvalueintostring)
+            if (pd.Converter.CanConvertTo(typeof(string)))
                 value = pd.Converter.ConvertTo(value, typeof(string));
             Settings.SetValue(pd.Category, label, value);
             
@@ -885,9 +880,9 @@ namespace ApplicationSettings
                 return;
 
 
-            DynamicTypeDescriptor.PropertyDescriptor y = (DynamicTypeDescriptor.PropertyDescriptor)e.ChangedItem.PropertyDescriptor;
+            DynamicTypeDescriptor.PropertyDescriptor changedpd = (DynamicTypeDescriptor.PropertyDescriptor)e.ChangedItem.PropertyDescriptor;
 
-            UpdateIconFromEditorAttributeAndValue(y, e.ChangedItem.Value.ToString ()  );
+            UpdateIconFromEditorAttributeAndValue(changedpd, e.ChangedItem.Value.ToString ()  );
             
 
         }
@@ -897,7 +892,7 @@ namespace ApplicationSettings
             FillPropertyGridFromNode(Settings, treeView1.SelectedNode);
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void filterClearButton_Click(object sender, EventArgs e)
         {
             filterTextBox.Text = String.Empty;
             FillPropertyGridFromNode(Settings, treeView1.SelectedNode);
@@ -961,9 +956,9 @@ namespace ApplicationSettings
             this.Reload = new System.Windows.Forms.Button();
             this.filterPanel = new System.Windows.Forms.Panel();
             this.filterTextBox = new System.Windows.Forms.TextBox();
-            this.button1 = new System.Windows.Forms.Button();
+            this.filterClearButton = new System.Windows.Forms.Button();
             this.filterLabel = new System.Windows.Forms.Label();
-            this.label1 = new System.Windows.Forms.Label();
+            this.selectedNodeLabel = new System.Windows.Forms.Label();
             this.selectedNodeText = new System.Windows.Forms.TextBox();
             this.splitContainer1.Panel1.SuspendLayout();
             this.splitContainer1.Panel2.SuspendLayout();
@@ -1071,7 +1066,7 @@ namespace ApplicationSettings
             // 
             this.filterPanel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.filterPanel.Controls.Add(this.filterTextBox);
-            this.filterPanel.Controls.Add(this.button1);
+            this.filterPanel.Controls.Add(this.filterClearButton);
             this.filterPanel.Controls.Add(this.filterLabel);
             this.filterPanel.Location = new System.Drawing.Point(313, 40);
             this.filterPanel.Name = "filterPanel";
@@ -1087,16 +1082,16 @@ namespace ApplicationSettings
             this.filterTextBox.TabIndex = 1;
             this.filterTextBox.TextChanged += new System.EventHandler(this.filterTextBox_TextChanged);
             // 
-            // button1
+            // filterClearButton
             // 
-            this.button1.Dock = System.Windows.Forms.DockStyle.Right;
-            this.button1.Image = ((System.Drawing.Image)(resources.GetObject("button1.Image")));
-            this.button1.Location = new System.Drawing.Point(307, 0);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(23, 22);
-            this.button1.TabIndex = 2;
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.filterClearButton.Dock = System.Windows.Forms.DockStyle.Right;
+            this.filterClearButton.Image = ((System.Drawing.Image)(resources.GetObject("filterClearButton.Image")));
+            this.filterClearButton.Location = new System.Drawing.Point(307, 0);
+            this.filterClearButton.Name = "filterClearButton";
+            this.filterClearButton.Size = new System.Drawing.Size(23, 22);
+            this.filterClearButton.TabIndex = 2;
+            this.filterClearButton.UseVisualStyleBackColor = true;
+            this.filterClearButton.Click += new System.EventHandler(this.filterClearButton_Click);
             // 
             // filterLabel
             // 
@@ -1108,14 +1103,14 @@ namespace ApplicationSettings
             this.filterLabel.Text = "Search item";
             this.filterLabel.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             // 
-            // label1
+            // selectedNodeLabel
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(136, 15);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(78, 13);
-            this.label1.TabIndex = 8;
-            this.label1.Text = "Selected Node";
+            this.selectedNodeLabel.AutoSize = true;
+            this.selectedNodeLabel.Location = new System.Drawing.Point(136, 15);
+            this.selectedNodeLabel.Name = "selectedNodeLabel";
+            this.selectedNodeLabel.Size = new System.Drawing.Size(78, 13);
+            this.selectedNodeLabel.TabIndex = 8;
+            this.selectedNodeLabel.Text = "Selected Node";
             // 
             // selectedNodeText
             // 
@@ -1129,14 +1124,14 @@ namespace ApplicationSettings
             // 
             this.ClientSize = new System.Drawing.Size(659, 857);
             this.Controls.Add(this.selectedNodeText);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.selectedNodeLabel);
             this.Controls.Add(this.filterPanel);
             this.Controls.Add(this.Reload);
             this.Controls.Add(this.splitContainer1);
             this.Margin = new System.Windows.Forms.Padding(4);
             this.Name = "ApplicationSettingsForm";
             this.Text = "Application Settings";
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.ApplicationSettingsForm_Load);
             this.splitContainer1.Panel1.ResumeLayout(false);
             this.splitContainer1.Panel2.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.splitContainer1)).EndInit();
@@ -1161,8 +1156,8 @@ namespace ApplicationSettings
         private System.Windows.Forms.Panel filterPanel;
         private System.Windows.Forms.TextBox filterTextBox;
         private System.Windows.Forms.Label filterLabel;
-        private System.Windows.Forms.Button button1;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Button filterClearButton;
+        private System.Windows.Forms.Label selectedNodeLabel;
         private System.Windows.Forms.TextBox selectedNodeText;
         private System.Windows.Forms.SplitContainer splitContainer2;
         private System.Windows.Forms.PictureBox imageBox;
