@@ -692,7 +692,7 @@ namespace GrapeCity.ActiveReports.Samples.CadReportViewer
         }
     }
 
-    internal class MyCommand : System.Windows.Input.ICommand
+    internal class AboutCommand : System.Windows.Input.ICommand
     {
         public bool CanExecute(object parameter)
         {
