@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 using System.Threading;
 using Privilio.IO;
 using Xunit;
@@ -22,7 +21,7 @@ namespace Tests
             System.IO.Directory.Delete(root, true);
         }
 
-        // L4: paths and files
+        // Paths and files
         [Fact]
         public void PathAndFileHelpers()
         {
@@ -49,7 +48,7 @@ namespace Tests
             Assert.False(System.IO.File.Exists(path));
         }
 
-        // L5: directories and file types
+        // Directories and file types
         [Fact]
         public void DirectoryHelpersCreateFindAndDeleteATree()
         {
@@ -82,7 +81,7 @@ namespace Tests
             Assert.Equal(-1, FileType.Find.ByExt(infos.ToArray(), "js"));
         }
 
-        // L6: show in the file explorer
+        // Show in the file explorer
         [Fact]
         public void ExplorerShowsExistingPathsOnly()
         {
@@ -114,7 +113,7 @@ namespace Tests
             }
         }
 
-        // L7: EMF to bitmap
+        // EMF to bitmap
         [Fact]
         public void EmfTopBmpRastersAMetafile()
         {

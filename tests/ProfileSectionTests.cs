@@ -5,7 +5,7 @@ namespace Tests
 {
     public class ProfileSectionTests
     {
-        // L8: the MySection of this assembly's App.config
+        // The MySection of this assembly's App.config
         [Fact]
         public void ReadsTheTypedSectionOfTheConfigFile()
         {

@@ -8,7 +8,7 @@ namespace Tests
 {
     public class StringToolsTests
     {
-        // L1: keyword expressions
+        // Keyword expressions
         [Fact]
         public void ParsesKeywordExpressions()
         {
@@ -57,7 +57,7 @@ namespace Tests
             Assert.Equal(expected, Helper.IsNumber(input));
         }
 
-        // L2: text conversion
+        // Text conversion
         [Fact]
         public void ConvertsText()
         {
@@ -104,7 +104,7 @@ namespace Tests
             Assert.Throws<FormatException>(() => Privilio.StringTools.Convert.ToDouble("abc"));
         }
 
-        // L3: decorations and filter clauses
+        // Decorations and filter clauses
         [Fact]
         public void DecoratesText()
         {
