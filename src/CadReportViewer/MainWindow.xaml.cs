@@ -465,8 +465,7 @@ namespace GrapeCity.ActiveReports.Samples.CadReportViewer
             if (selectedItem.Level == ReportHierarchyLevel.CadFileLevel)
             {
                 // Rebuild the reports tree structure
-                ReportNode cadNode = selectedItem;
-                CreateReportsTree(cadNode);
+                CreateReportsTree(selectedItem);
             }
             else
             {
@@ -477,8 +476,7 @@ namespace GrapeCity.ActiveReports.Samples.CadReportViewer
                 reportNode.Children.Clear();
 
                 // Rebuild its pages tree structure
-                string reportFileName = reportNode.ReportFileName;
-                CreateReportTree(cadNode, reportFileName);
+                CreateReportTree(cadNode, reportNode.ReportFileName);
             }
         }
 
