@@ -120,11 +120,11 @@ namespace Privilio.StringTools
             }
             // Searches use the lower-cased copy, and the cut is taken from inputString so its case
             // is kept. If from is empty or not found, the cut starts at index 0.
-            string local = inputString.ToLower();
+            string lowerCasedInput = inputString.ToLower();
             int startKeyIndex = 0;
             if (!string.IsNullOrEmpty(from))
             {
-                startKeyIndex = local.IndexOf(from.ToLower());
+                startKeyIndex = lowerCasedInput.IndexOf(from.ToLower());
             }
             if (startKeyIndex == -1)
             {
@@ -135,7 +135,7 @@ namespace Privilio.StringTools
             {
                 // to is searched for from the start of from onward, so a to that comes before from
                 // is ignored. If to is not found, the result stays empty.
-                endKeyIndex = local.IndexOf(to.ToLower(), startKeyIndex);
+                endKeyIndex = lowerCasedInput.IndexOf(to.ToLower(), startKeyIndex);
             }
             if (startKeyIndex != -1 && endKeyIndex != -1)
             {
@@ -164,39 +164,39 @@ namespace Privilio.StringTools
             // As in SubString, matching uses the lower-cased copy and the cut comes from the
             // original. A keyword that is given but absent returns an empty string; when it is
             // present, the search starts just after it.
-            string local = inputString.ToLower();
+            string lowerCasedInput = inputString.ToLower();
             int beginIndex = 0;
             if (!string.IsNullOrEmpty(keyword))
             {
-                if (!local.Contains(keyword.ToLower()))
+                if (!lowerCasedInput.Contains(keyword.ToLower()))
                 {
                     return result;
                 }
-                beginIndex = local.IndexOf(keyword.ToLower()) + keyword.Length;
+                beginIndex = lowerCasedInput.IndexOf(keyword.ToLower()) + keyword.Length;
             }
-            int start2 = 0;
+            int startIndex = 0;
             if (!string.IsNullOrEmpty(start))
             {
-                // start2 points just past the opening delimiter and end2 at the closing one, which
-                // is searched for from start2, so neither delimiter is returned. "Foo(a, b)"
-                // with keyword "foo", "(" and ")" gives beginIndex 3, start2 4, end2 8 and the
-                // result "a, b". An absent opening delimiter leaves start2 at -1, so the result is
-                // empty.
-                start2 = local.IndexOf(start.ToLower(), beginIndex);
-                if (start2 != -1)
+                // startIndex points just past the opening delimiter and endIndex at the closing one,
+                // which is searched for from startIndex, so neither delimiter is returned. "Foo(a, b)"
+                // with keyword "foo", "(" and ")" gives beginIndex 3, startIndex 4, endIndex 8 and
+                // the result "a, b". An absent opening delimiter leaves startIndex at -1, so the
+                // result is empty.
+                startIndex = lowerCasedInput.IndexOf(start.ToLower(), beginIndex);
+                if (startIndex != -1)
                 {
-                    start2 += start.Length;
+                    startIndex += start.Length;
                 }
             }
             // Without an end delimiter the result runs to the end of the input.
-            int end2 = inputString.Length;
+            int endIndex = inputString.Length;
             if (!string.IsNullOrEmpty(end))
             {
-                end2 = local.IndexOf(end.ToLower(), Math.Max(start2, 0));
+                endIndex = lowerCasedInput.IndexOf(end.ToLower(), Math.Max(startIndex, 0));
             }
-            if (start2 != -1 && end2 != -1)
+            if (startIndex != -1 && endIndex != -1)
             {
-                result = inputString.Substring(start2, end2 - start2);
+                result = inputString.Substring(startIndex, endIndex - startIndex);
             }
             return result;
         }
@@ -236,11 +236,11 @@ namespace Privilio.StringTools
             // Takes the text inside the first start and end delimiters after the keyword. All double
             // quotes are dropped before splitting on ';', so a ';' inside a quoted value still
             // splits it.
-            string local = Helper.Extract(inputString, keyword, start, end);
-            local = local.Replace("\"", string.Empty);
-            if (!string.IsNullOrEmpty(local))
+            string parameterText = Helper.Extract(inputString, keyword, start, end);
+            parameterText = parameterText.Replace("\"", string.Empty);
+            if (!string.IsNullOrEmpty(parameterText))
             {
-                string[] parameters = local.Split(';');
+                string[] parameters = parameterText.Split(';');
                 foreach (string p in parameters)
                 {
                     // Pieces with no '=' or with more than one are skipped. Keys and values are
@@ -269,27 +269,27 @@ namespace Privilio.StringTools
         public static List<string> ExtractParameters(string inputString, string keyword, string start, string end)
         {
             List<string> result = new List<string>();
-            Dictionary<int, string> indexParams = new Dictionary<int, string>();
+            Dictionary<int, string> quotedStrings = new Dictionary<int, string>();
             // Quoted values may contain commas, so before splitting, each quoted run is replaced
             // by its match index wrapped in the marker token, and restored afterwards.
-            string local = Helper.Extract(inputString, keyword, start, end);
-            if (!string.IsNullOrEmpty(local))
+            string parameterText = Helper.Extract(inputString, keyword, start, end);
+            if (!string.IsNullOrEmpty(parameterText))
             {
-                // Match indices are distinct positions in local, so they can serve as dictionary
-                // keys.
-                MatchCollection matches = Regex.Matches(local, "\"[^\"]*\"");
+                // Match indices are distinct positions in parameterText, so they can serve as
+                // dictionary keys.
+                MatchCollection matches = Regex.Matches(parameterText, "\"[^\"]*\"");
                 foreach (Match match in matches)
                 {
-                    indexParams.Add(match.Index, match.Value);
+                    quotedStrings.Add(match.Index, match.Value);
                 }
-                foreach (KeyValuePair<int, string> param in indexParams)
+                foreach (KeyValuePair<int, string> quoted in quotedStrings)
                 {
                     // Replace acts on every equal quoted value, so a repeated value is replaced on
                     // its first pass, later passes find nothing, and every copy is restored from
                     // the first index.
-                    local = local.Replace(param.Value, Format.Enclosed(param.Key.ToString(), Const.Encode));
+                    parameterText = parameterText.Replace(quoted.Value, Format.Enclosed(quoted.Key.ToString(), Const.Encode));
                 }
-                string[] parameters = local.Split(',');
+                string[] parameters = parameterText.Split(',');
                 for (int i = 0; i < parameters.Length; i++)
                 {
                     string p = parameters[i];
@@ -299,9 +299,9 @@ namespace Privilio.StringTools
                         // around it stays. The text "a,b", c becomes the wrapped 0 and " c", which
                         // gives a,b and " c".
                         int index = System.Convert.ToInt32(Helper.Extract(p, null, Const.Encode, Const.Encode));
-                        if (indexParams.ContainsKey(index))
+                        if (quotedStrings.ContainsKey(index))
                         {
-                            p = p.Replace(Format.Enclosed(index.ToString(), Const.Encode), indexParams[index]);
+                            p = p.Replace(Format.Enclosed(index.ToString(), Const.Encode), quotedStrings[index]);
                         }
                     }
                     // Remaining double quotes are dropped, but spaces around parameters that were
