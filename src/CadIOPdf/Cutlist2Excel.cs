@@ -145,21 +145,21 @@ namespace CadIOPdf
 					{
 						int currentSheetCol = startCol + columnIndex;
 						string ColumnName = aDataTable.Columns[columnIndex].ColumnName;
-						object res = aRow.ItemArray[columnIndex];
+						object value = aRow.ItemArray[columnIndex];
 						IRange aCell = sheet.Range[currentSheetRow, currentSheetCol];
-						string str = res.ToString();
+						string str = value.ToString();
 						aCell.Text = str;
 						aCell.CellStyle = headerFirstCell.CellStyle;
 						aCell.NumberFormat = headerFirstCell.NumberFormat;
 						if (headerNumberFormats.ContainsKey(ColumnName))
 						{
 							aCell.NumberFormat = headerNumberFormats[ColumnName];
-							string tmp = res.ToString();
-							tmp = tmp.Replace("€", string.Empty);
-							tmp = tmp.Replace("$", string.Empty);
-							tmp = tmp.Replace("%", string.Empty);
-							if (Privilio.ObjectTools.Helper.IsNumber(tmp))
-								aCell.Number = Privilio.StringTools.Convert.ToDouble(tmp);
+							string numberText = value.ToString();
+							numberText = numberText.Replace("€", string.Empty);
+							numberText = numberText.Replace("$", string.Empty);
+							numberText = numberText.Replace("%", string.Empty);
+							if (Privilio.ObjectTools.Helper.IsNumber(numberText))
+								aCell.Number = Privilio.StringTools.Convert.ToDouble(numberText);
 						}
 
 						if (ColumnName == CommandLineGroupByLocalizedColumnName)
